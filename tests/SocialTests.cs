@@ -52,6 +52,17 @@ namespace Tests
 			Assert.Null(answer.Item3);
 		}
 
+		/// <summary>
+		/// What the completion handler gets when the person taps Post, then Cancel.
+		/// </summary>
+		static List<T> DoneThenCancelled<T>(NSObject sheet, Action<Action<T>> setCompletionHandler) {
+			var results = new List<T>();
+			setCompletionHandler(results.Add);
+			Device.UPStub_finish(sheet.Uuid, "{\"result\":1}");
+			Device.UPStub_finish(sheet.Uuid, "{\"result\":0}");
+			return results;
+		}
+
 		static ACAccount NewAccount() {
 			var store = new ACAccountStore();
 			return new ACAccount(store.FindAccountType(ACAccountType.IdentifierTwitter));
@@ -68,11 +79,7 @@ namespace Tests
 			Assert.Equal(SLRequest.SLServiceTypeFacebook, sheet.serviceType);
 			CheckSheetContent(sheet, sheet.SetInitialText, sheet.AddImage, sheet.AddURL, sheet.RemoveAllImages, sheet.RemoveAllURLs);
 
-			var results = new List<SLComposeViewControllerResult>();
-			sheet.completionHandler = results.Add;
-			Device.UPStub_finish(sheet.Uuid, "{\"result\":1}");
-			Device.UPStub_finish(sheet.Uuid, "{\"result\":0}");
-			Assert.Equal(new[] { SLComposeViewControllerResult.Done, SLComposeViewControllerResult.Cancelled }, results);
+			Assert.Equal(new[] { SLComposeViewControllerResult.Done, SLComposeViewControllerResult.Cancelled }, DoneThenCancelled<SLComposeViewControllerResult>(sheet, handler => sheet.completionHandler = handler));
 		}
 
 		[Fact]
@@ -116,11 +123,7 @@ namespace Tests
 			var sheet = new TWTweetComposeViewController();
 			CheckSheetContent(sheet, sheet.SetInitialText, sheet.AddImage, sheet.AddURL, sheet.RemoveAllImages, sheet.RemoveAllURLs);
 
-			var results = new List<TWTweetComposeViewControllerResult>();
-			sheet.completionHandler = results.Add;
-			Device.UPStub_finish(sheet.Uuid, "{\"result\":1}");
-			Device.UPStub_finish(sheet.Uuid, "{\"result\":0}");
-			Assert.Equal(new[] { TWTweetComposeViewControllerResult.Done, TWTweetComposeViewControllerResult.Cancelled }, results);
+			Assert.Equal(new[] { TWTweetComposeViewControllerResult.Done, TWTweetComposeViewControllerResult.Cancelled }, DoneThenCancelled<TWTweetComposeViewControllerResult>(sheet, handler => sheet.completionHandler = handler));
 		}
 	}
 }

@@ -221,6 +221,22 @@ static void appendString(const char *uuid, const char *key, const char *s) {
 	free(b.s);
 }
 
+/* Appends a JSON object of named strings, given as name, value, ..., NULL, to the array under key. */
+static void appendRecord(const char *uuid, const char *key, ...) {
+	Buf b = {0};
+	va_list args;
+	va_start(args, key);
+	add(&b, "{");
+	for (const char *name; (name = va_arg(args, const char *)) != NULL; ) {
+		addf(&b, "%s\"%s\":", b.n > 1 ? "," : "", name);
+		addjson(&b, va_arg(args, const char *));
+	}
+	va_end(args);
+	add(&b, "}");
+	append(uuid, key, b.s);
+	free(b.s);
+}
+
 /* The object of that class whose field key holds the string value. */
 static Obj *findBy(const char *cls, const char *key, const char *value) {
 	for (int i = 0; i < nobjs; i++)
@@ -629,23 +645,6 @@ char *UP_TWRequest_alloc_initWithURL_parameters_requestMethod_(const char *class
 	return newRequest("TWRequest", url, parameters, requestMethod);
 }
 
-static void addPart(const char *o, const char *data, const char *name, const char *type, const char *filename) {
-	Buf b = {0};
-	add(&b, "{\"data\":");
-	addjson(&b, data);
-	add(&b, ",\"name\":");
-	addjson(&b, name);
-	add(&b, ",\"type\":");
-	addjson(&b, type);
-	if (filename) {
-		add(&b, ",\"filename\":");
-		addjson(&b, filename);
-	}
-	add(&b, "}");
-	append(o, "parts", b.s);
-	free(b.s);
-}
-
 /* Answers status 200 with data that describes what was sent. */
 static void perform(const char *o, const char *handler) {
 	static const char *methods[] = {"GET", "POST", "DELETE"};
@@ -684,11 +683,11 @@ REQUEST(SLRequest)
 REQUEST(TWRequest)
 
 void UP_SLRequest_addMultipartData_withName_type_filename_(const char *o, const char *data, const char *name, const char *type, const char *filename) {
-	addPart(o, data, name, type, filename);
+	appendRecord(o, "parts", "data", data, "name", name, "type", type, "filename", filename, NULL);
 }
 
 void UP_TWRequest_addMultiPartData_withName_type_(const char *o, const char *data, const char *name, const char *type) {
-	addPart(o, data, name, type, NULL);
+	appendRecord(o, "parts", "data", data, "name", name, "type", type, NULL);
 }
 
 char *UP_SLRequest_preparedURLRequest(const char *o) {
@@ -717,16 +716,7 @@ void UP_MFMailComposeViewController_setMessageBody_isHTML_(const char *o, const 
 }
 
 void UP_MFMailComposeViewController_addAttachmentData_mimeType_fileName_(const char *o, const char *attachment, const char *mimeType, const char *filename) {
-	Buf b = {0};
-	add(&b, "{\"data\":");
-	addjson(&b, attachment);
-	add(&b, ",\"mimeType\":");
-	addjson(&b, mimeType);
-	add(&b, ",\"fileName\":");
-	addjson(&b, filename);
-	add(&b, "}");
-	append(o, "attachments", b.s);
-	free(b.s);
+	appendRecord(o, "attachments", "data", attachment, "mimeType", mimeType, "fileName", filename, NULL);
 }
 
 STORE(MFMailComposeViewControllerDelegate, set__mailComposeController_didFinishWithResult_error__handler, "handler", 0)
