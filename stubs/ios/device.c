@@ -170,6 +170,11 @@ static const char *get(const char *uuid, const char *key) {
 	return f ? f->val : NULL;
 }
 
+static int getInt(const char *uuid, const char *key) {
+	const char *n = get(uuid, key);
+	return n ? atoi(n) : 0;
+}
+
 /* Stores a value, raw JSON when raw is set, else a string; NULL is null. */
 static void put(const char *uuid, const char *key, const char *val, int raw) {
 	Obj *o = find(uuid);
@@ -248,8 +253,7 @@ static Obj *findBy(const char *cls, const char *key, const char *value) {
 static void count(const char *key) {
 	if (!find("device"))
 		make("UIDevice", "device");
-	const char *n = get("device", key);
-	putf("device", key, "%d", (n ? atoi(n) : 0) + 1);
+	putf("device", key, "%d", getInt("device", key) + 1);
 }
 
 /* Calls a handler by its id with the arguments as a JSON object. */
@@ -366,8 +370,7 @@ char *UP_NSData_alloc_initWithBytes_length_(const char *className, const unsigne
 }
 
 int UP_NSData_get_length(const char *o) {
-	const char *n = get(o, "length");
-	return n ? atoi(n) : 0;
+	return getInt(o, "length");
 }
 
 void UP_NSData_getBytes_length_(const char *o, unsigned char *buffer, int length) {
@@ -377,15 +380,13 @@ void UP_NSData_getBytes_length_(const char *o, unsigned char *buffer, int length
 }
 
 int UP_NSError_get_code(const char *o) {
-	const char *n = get(o, "code");
-	return n ? atoi(n) : 0;
+	return getInt(o, "code");
 }
 
 GETTER(NSError, domain)
 
 int UP_NSHTTPURLResponse_get_statusCode(const char *o) {
-	const char *n = get(o, "statusCode");
-	return n ? atoi(n) : 0;
+	return getInt(o, "statusCode");
 }
 
 GETTER(NSURLRequest, URL)
@@ -648,8 +649,8 @@ char *UP_TWRequest_alloc_initWithURL_parameters_requestMethod_(const char *class
 /* Answers status 200 with data that describes what was sent. */
 static void perform(const char *o, const char *handler) {
 	static const char *methods[] = {"GET", "POST", "DELETE"};
-	const char *method = get(o, "requestMethod"), *url = get(o, "URL"), *parameters = get(o, "parameters"), *parts = get(o, "parts");
-	int m = method ? atoi(method) : 0;
+	const char *url = get(o, "URL"), *parameters = get(o, "parameters"), *parts = get(o, "parts");
+	int m = getInt(o, "requestMethod");
 	Buf b = {0};
 	add(&b, "{\"method\":");
 	addjson(&b, m >= 0 && m < COUNT(methods) ? methods[m] : NULL);
@@ -676,7 +677,7 @@ static char *urlRequest(const char *o) {
 	PROPERTY(cls, account, 0) \
 	GETTER(cls, parameters) \
 	GETTER(cls, URL) \
-	int UP_##cls##_get_requestMethod(const char *o) { const char *m = get(o, "requestMethod"); return m ? atoi(m) : 0; } \
+	int UP_##cls##_get_requestMethod(const char *o) { return getInt(o, "requestMethod"); } \
 	void UP_##cls##_performRequestWithHandler_(const char *o, const char *handler) { perform(o, handler); }
 
 REQUEST(SLRequest)
