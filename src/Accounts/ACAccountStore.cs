@@ -254,7 +254,7 @@ namespace TELREVIK.iOS.Native.Accounts
 			// Convert.ChangeType accepts whatever numeric or string form the native bridge uses
 			// for the flag. It throws if the key is absent.
 			var success = (bool)Convert.ChangeType (args ["success"], typeof(bool));
-			// The error arrives as an object Uuid string, and a missing key gives null here.
+			// The error arrives as an object Uuid string, and an empty one gives null here.
 			var error = _ObjectCache._Create(typeof(NSError), args ["error"] as string) as NSError;
 			__callback (success, error);
 			return null;

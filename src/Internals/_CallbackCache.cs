@@ -47,6 +47,7 @@ namespace TELREVIK.iOS.Native.Internals
 		}
 
 
+		[MonoPInvokeCallback(typeof(_NativeEntry))]
 		internal static void _Invoke(string id, string argsJson) {
 			_Entry entry;
 			lock (_entries) {
@@ -63,5 +64,16 @@ namespace TELREVIK.iOS.Native.Internals
 			}
 			entry.helper(entry.callback, args);
 		}
+	}
+
+
+	/// <summary>
+	/// Marks a method that native code calls back: a game built ahead of time, as on an iPhone,
+	/// hands native code only methods that carry an attribute of this name.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	internal sealed class MonoPInvokeCallbackAttribute : Attribute
+	{
+		public MonoPInvokeCallbackAttribute(Type type) {}
 	}
 }
